@@ -26,6 +26,9 @@ public class Scene
     readonly List<GameObject> objects = new List<GameObject>();
     public readonly GameObject ball, wood, left, right, panel, startControl, sound, rate, restart;
 
+    /// <summary>
+    /// Restart's SceneManager.LoadScene reaches Load through the stand-in's event.
+    /// </summary>
     static Scene()
     {
         SceneManager.sceneLoadRequested += Load;
