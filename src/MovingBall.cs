@@ -55,23 +55,23 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                         // as 355. Each band below pairs a positive tilt with its mirror, for
                         // example 30–35 with 325–330.
                         float ballangle = woodangle.transform.localEulerAngles.z;
-                        // The push weakens as the tilt grows. At 37 or 322 the force is 2.5, at 33
-                        // or 327 it is 7.5, and past 40 either way it is only 0.001. All
+                        // The push weakens as the tilt grows. At 37 or 322 the force is -2.5, at 33
+                        // or 327 it is -7.5, and past 40 either way it is only -0.001. All
                         // comparisons are strict, so exactly 30, 35, 40, 320, 325 or 330 matches
                         // no band and falls through to the full push.
                         if (ballangle > 40 && ballangle < 320)
                         {
-                            Vector2 v = new Vector2(0.001f, 0);
+                            Vector2 v = new Vector2(-0.001f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
                         else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
                         {
-                            Vector2 v = new Vector2(2.5f, 0);
+                            Vector2 v = new Vector2(-2.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
                         else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
                         {
-                            Vector2 v = new Vector2(7.5f, 0);
+                            Vector2 v = new Vector2(-7.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
                         else
@@ -142,17 +142,17 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                         float ballangle = woodangle.transform.localEulerAngles.z;
                         if (ballangle > 40 && ballangle < 320)
                         {
-                            Vector2 v = new Vector2(0.001f, 0);
+                            Vector2 v = new Vector2(-0.001f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
                         else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
                         {
-                            Vector2 v = new Vector2(2.5f, 0);
+                            Vector2 v = new Vector2(-2.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
                         else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
                         {
-                            Vector2 v = new Vector2(7.5f, 0);
+                            Vector2 v = new Vector2(-7.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
                         else
@@ -232,17 +232,17 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                             float ballangle = woodangle.transform.localEulerAngles.z;
                             if (ballangle > 40 && ballangle < 320)
                             {
-                                Vector2 v = new Vector2(0.001f, 0);
+                                Vector2 v = new Vector2(-0.001f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
                             }
                             else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
                             {
-                                Vector2 v = new Vector2(2.5f, 0);
+                                Vector2 v = new Vector2(-2.5f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
                             }
                             else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
                             {
-                                Vector2 v = new Vector2(7.5f, 0);
+                                Vector2 v = new Vector2(-7.5f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
                             }
                             else

@@ -13,9 +13,13 @@ public class Rating : MonoBehaviour
 
     private void Start()
     {
-        // Built once from the running app's bundle identifier. OpenRate called before Start would
-        // pass a null URL.
+        // Built once, on iOS from iosappid and elsewhere from the running app's bundle identifier.
+        // OpenRate called before Start would pass a null URL.
+#if UNITY_IOS
+        url = iosratingurl.Replace("{0}", iosappid);
+#else
         url = androidratingurl.Replace("{0}", Application.identifier);
+#endif
     }
 
     public void OpenRate()

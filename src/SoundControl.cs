@@ -68,7 +68,7 @@ public class SoundControl : MonoBehaviour
         // had.
         if (File.Exists(Application.persistentDataPath + "/soundInfo.dat"))
         {
-            FileStream file = File.Open(Application.persistentDataPath + "/soundInfo.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/soundInfo.dat", FileMode.Open);
             BinaryReader reader = new BinaryReader(file);
             SoundData data = new SoundData();
             // Reads back the single bool written by Save. A file shorter than that makes

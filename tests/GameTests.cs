@@ -86,6 +86,18 @@ public class GameTests : IDisposable
     }
 
     [Fact]
+    public void LeftPushesLeftInEveryTiltBand()
+    {
+        Input("land", "tilt -33", "drag left");
+        Assert.Equal(new Vector2(-7.5f, 0), Body.totalForce);
+        Input("tilt 37", "enter left");
+        Assert.Equal(new Vector2(-10, 0), Body.totalForce);
+        Input("tilt 45", "press left", "frame");
+        Assert.Equal(-10.001f, Body.totalForce.x, 3);
+        Assert.Equal(new Vector2(0, 0), Body.velocity);
+    }
+
+    [Fact]
     public void NoPushAndNoSoundOffThePlank()
     {
         Input("land", "leave", "press right", "frame", "drag left", "enter right");
