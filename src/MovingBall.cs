@@ -54,22 +54,22 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                         // localEulerAngles.z is always in [0, 360), so a tilt of -5 degrees reads
                         // as 355. Each band below pairs a positive tilt with its mirror, for
                         // example 30–35 with 325–330.
-                        float ballangle = woodangle.transform.localEulerAngles.z;
+                        float tilt = woodangle.transform.localEulerAngles.z;
                         // The push weakens as the tilt grows. At 37 or 322 the force is -2.5, at 33
                         // or 327 it is -7.5, and past 40 either way it is only -0.001. All
                         // comparisons are strict, so exactly 30, 35, 40, 320, 325 or 330 matches
                         // no band and falls through to the full push.
-                        if (ballangle > 40 && ballangle < 320)
+                        if (tilt > 40 && tilt < 320)
                         {
                             Vector2 v = new Vector2(-0.001f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
+                        else if ((tilt > 35 && tilt < 40) || (tilt > 320 && tilt < 325))
                         {
                             Vector2 v = new Vector2(-2.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
+                        else if ((tilt > 30 && tilt < 35) || (tilt > 325 && tilt < 330))
                         {
                             Vector2 v = new Vector2(-7.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
@@ -88,18 +88,18 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                     }
                 case Directions.RIGHT:
                     {
-                        float ballangle = woodangle.transform.localEulerAngles.z;
-                        if (ballangle > 40 && ballangle < 320)
+                        float tilt = woodangle.transform.localEulerAngles.z;
+                        if (tilt > 40 && tilt < 320)
                         {
                             Vector2 v = new Vector2(0.001f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
+                        else if ((tilt > 35 && tilt < 40) || (tilt > 320 && tilt < 325))
                         {
                             Vector2 v = new Vector2(2.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
+                        else if ((tilt > 30 && tilt < 35) || (tilt > 325 && tilt < 330))
                         {
                             Vector2 v = new Vector2(7.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
@@ -139,18 +139,18 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
             {
                 case Directions.LEFT:
                     {
-                        float ballangle = woodangle.transform.localEulerAngles.z;
-                        if (ballangle > 40 && ballangle < 320)
+                        float tilt = woodangle.transform.localEulerAngles.z;
+                        if (tilt > 40 && tilt < 320)
                         {
                             Vector2 v = new Vector2(-0.001f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
+                        else if ((tilt > 35 && tilt < 40) || (tilt > 320 && tilt < 325))
                         {
                             Vector2 v = new Vector2(-2.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
+                        else if ((tilt > 30 && tilt < 35) || (tilt > 325 && tilt < 330))
                         {
                             Vector2 v = new Vector2(-7.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
@@ -166,18 +166,18 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                     }
                 case Directions.RIGHT:
                     {
-                        float ballangle = woodangle.transform.localEulerAngles.z;
-                        if (ballangle > 40 && ballangle < 320)
+                        float tilt = woodangle.transform.localEulerAngles.z;
+                        if (tilt > 40 && tilt < 320)
                         {
                             Vector2 v = new Vector2(0.001f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
+                        else if ((tilt > 35 && tilt < 40) || (tilt > 320 && tilt < 325))
                         {
                             Vector2 v = new Vector2(2.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
                         }
-                        else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
+                        else if ((tilt > 30 && tilt < 35) || (tilt > 325 && tilt < 330))
                         {
                             Vector2 v = new Vector2(7.5f, 0);
                             xball.GetComponent<Rigidbody2D>().AddForce(v);
@@ -229,18 +229,18 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                 {
                     case Directions.LEFT:
                         {
-                            float ballangle = woodangle.transform.localEulerAngles.z;
-                            if (ballangle > 40 && ballangle < 320)
+                            float tilt = woodangle.transform.localEulerAngles.z;
+                            if (tilt > 40 && tilt < 320)
                             {
                                 Vector2 v = new Vector2(-0.001f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
                             }
-                            else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
+                            else if ((tilt > 35 && tilt < 40) || (tilt > 320 && tilt < 325))
                             {
                                 Vector2 v = new Vector2(-2.5f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
                             }
-                            else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
+                            else if ((tilt > 30 && tilt < 35) || (tilt > 325 && tilt < 330))
                             {
                                 Vector2 v = new Vector2(-7.5f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
@@ -256,18 +256,18 @@ public class MovingBall : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                         }
                     case Directions.RIGHT:
                         {
-                            float ballangle = woodangle.transform.localEulerAngles.z;
-                            if (ballangle > 40 && ballangle < 320)
+                            float tilt = woodangle.transform.localEulerAngles.z;
+                            if (tilt > 40 && tilt < 320)
                             {
                                 Vector2 v = new Vector2(0.001f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
                             }
-                            else if ((ballangle > 35 && ballangle < 40) || (ballangle > 320 && ballangle < 325))
+                            else if ((tilt > 35 && tilt < 40) || (tilt > 320 && tilt < 325))
                             {
                                 Vector2 v = new Vector2(2.5f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
                             }
-                            else if ((ballangle > 30 && ballangle < 35) || (ballangle > 325 && ballangle < 330))
+                            else if ((tilt > 30 && tilt < 35) || (tilt > 325 && tilt < 330))
                             {
                                 Vector2 v = new Vector2(7.5f, 0);
                                 xball.GetComponent<Rigidbody2D>().AddForce(v);
